@@ -1,0 +1,7 @@
+namespace Welririx.Error
+{
+    public enum Errors
+    {
+        ItemNotFound
+    }
+}
