@@ -217,13 +217,19 @@ namespace Welririx.Resources
             return result;
         }
 
-        /// <summary>
-        /// Returns Success without checking the country or touching any counter.
-        /// </summary>
         public  Result ValidateAddressCollection(DataSet lookupData)
         {
             Result result = Result.Success;
-
+            if (_Country.ToUpper().Trim() == "US")
+            {
+                SatoriUSComponent usc = new SatoriUSComponent();
+                result = usc.ValidateUSContactCollection(lookupData);
+                _AddressesValidated = usc.ContactsValidated;
+            }
+            else
+            {
+                result = GetCountryException(_Country);
+            }
             return result;
         }
 

@@ -15,7 +15,7 @@ namespace Welririx.Resources
 	{
 		#region Constructors
 
-		public SatoriUSComponent () {}
+		public SatoriUSComponent () { _supportsMoveUpdates = true; }
 
 		#endregion Constructors
 
@@ -928,7 +928,7 @@ namespace Welririx.Resources
 						currRow[ "SEASCASSVER"] = 1;
 						currRow[ "SEASCASSVALIDATIONSTATUS"] = Welririx.Core.Business.NullDefault.StringDefault;
 						currRow[ "SEASCASSVALIDATIONDESC"] = Welririx.Core.Business.NullDefault.StringDefault;
-						_ContactsValidated ++;
+						_SeasonalsValidated ++;
 					}
 					else
 					{
@@ -954,9 +954,8 @@ namespace Welririx.Resources
 						currRow[ "SEASCARRT"] = addressBlock[i].Fields [ USFields.Move.CarrierRoute ];
 						currRow[ "SEASDPC"] = addressBlock[i].Fields [ USFields.Move.DPC ];
 						currRow[ "SEASLOT"] = addressBlock[i].Fields [ USFields.Move.LOT ];
-						// In seasonal move mode, success stores CNTCTKEY in SEASCASSVER and counts
-						// toward _SeasonalsValidated. The cass branch above stores 1 and counts
-						// toward _ContactsValidated instead.
+						// In seasonal move mode, success stores CNTCTKEY in SEASCASSVER; the cass
+						// branch above stores 1. Both count toward _SeasonalsValidated.
 						currRow[ "SEASCASSVER"] = currRow["CNTCTKEY"];
 						_SeasonalsValidated ++;
 					}
