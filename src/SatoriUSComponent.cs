@@ -671,10 +671,14 @@ namespace Welririx.Resources
 				// The result table is a Clone of the input table, so it has the same columns,
 				// including the primary key that Rows.Find needs in UpdatePresortedDataTable.
 				presortedData = presortData.Tables["UnsortedData"].Clone();
-				// Retrieve is called once after DoSort, so only the first returned block goes into
+				presortedData.TableName = "PresortedData";
+				// Retrieve is called once for each block sent, so every sorted block goes into
 				// presortedData.
-				addressBlock = objPresortAssy.Retrieve();
-				StoreUseRetrievedBlock ( addressBlock , ref presortedData );
+				for ( int x = 0 ; x < presortIndex ; x ++ )
+				{
+					addressBlock = objPresortAssy.Retrieve();
+					StoreUseRetrievedBlock ( addressBlock , ref presortedData );
+				}
 				UpdatePresortedDataTable ( presortData.Tables[0] , ref presortedData );
 				// The table is renamed before the clone and removed only after its columns have
 				// been copied into the presorted rows. Removing it earlier would lose the source
