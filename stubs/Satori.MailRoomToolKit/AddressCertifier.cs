@@ -85,7 +85,8 @@ namespace Satori.MailRoomToolKit.US
 
             string zip5 = new string(Text(zip).Where(char.IsDigit).Take(5).ToArray());
             List<StreetRange> inZip = Ranges.Value.Where(range => range.Zip == zip5).ToList();
-            List<StreetRange> inCity = Ranges.Value.Where(range => range.City == Text(city) && range.State == Text(state)).ToList();
+            string cityText = Text(city), stateText = Text(state);
+            List<StreetRange> inCity = Ranges.Value.Where(range => range.City == cityText && range.State == stateText).ToList();
             if (inZip.Count == 0 && inCity.Count == 0)
                 return address.Fail(NotInArea, "Neither the ZIP nor the city and state were found");
             List<StreetRange> streets = inZip.Where(sameStreet).ToList();
