@@ -62,11 +62,8 @@ namespace Welririx.Resources
 				string postDir = CASSHelper.GetStringValue ( zipAssembly.PostDirectional );
 				string unitDesignator = CASSHelper.GetStringValue ( zipAssembly.UnitDesignator );
 				int returnCode = zipAssembly.ErrorCode;
-				zipAssembly.EndTask ();
 
-				// The return code is read before EndTask, because the assembly's properties are
-				// not read after the task ends. Only codes of 491 or more count as a corrected
-				// address.
+				// Only codes of 491 or more count as a corrected address.
 				if ( returnCode >= 491 ) {
 					addr.StreetNumber = addParts[0];
 					addr.StreetName = addParts[1];
@@ -83,6 +80,11 @@ namespace Welririx.Resources
 				}
 			} catch ( Exception ex ) {
 				result = GetGeneralException ( ex );
+			} finally {
+				// EndTask runs in finally, after every read of the assembly's properties, so the
+				// task is released even when the check throws.
+				if ( zipAssembly != null )
+					zipAssembly.EndTask ();
 			}
 
 			return result;
@@ -115,7 +117,6 @@ namespace Welririx.Resources
 				string lineOfTravel = zipAssembly.LOTNumber;
 				string deliveryPoint = zipAssembly.DeliveryPointCheckDigit;
 				int returnCode = zipAssembly.ErrorCode;
-				zipAssembly.EndTask ();
 
 				if ( returnCode >= 491 )
 				{
@@ -160,6 +161,11 @@ namespace Welririx.Resources
 			{
 				result = GetGeneralException ( e );
 			}
+			finally
+			{
+				if ( zipAssembly != null )
+					zipAssembly.EndTask ();
+			}
 
 			return result;
 		}
@@ -190,7 +196,6 @@ namespace Welririx.Resources
 				string lineOfTravel = zipAssembly.LOTNumber;
 				string deliveryPoint = zipAssembly.DeliveryPointCheckDigit;
 				int returnCode = zipAssembly.ErrorCode;
-				zipAssembly.EndTask ();
 
 				if ( returnCode >= 491 )
 				{
@@ -228,6 +233,11 @@ namespace Welririx.Resources
 			catch (Exception e)
 			{
 				result = GetGeneralException ( e );
+			}
+			finally
+			{
+				if ( zipAssembly != null )
+					zipAssembly.EndTask ();
 			}
 
 			return result;
@@ -507,7 +517,6 @@ namespace Welririx.Resources
 				int carrierErrorCode = NullDefault.IntDefault;
 
 				int returnCode = zipAssembly.ErrorCode;
-				zipAssembly.EndTask ();
 
 				if ( returnCode >= 491 )
 				{
@@ -539,6 +548,11 @@ namespace Welririx.Resources
 			catch ( Exception ex )
 			{
 				result = GetGeneralException ( ex );
+			}
+			finally
+			{
+				if ( zipAssembly != null )
+					zipAssembly.EndTask ();
 			}
 
 			return result;
