@@ -708,6 +708,11 @@ namespace Welririx.Resources
 			{
 				result = GetGeneralException ( ex );
 			}
+			finally
+			{
+				if ( objPresortAssy != null )
+					objPresortAssy.EndTask ();
+			}
 
 			return result;
 		}
