@@ -51,10 +51,11 @@ namespace Welririx.Resources
 				zipAssembly.UnitDesignator = addr.StreetSubDesignation;
 				zipAssembly.CheckAddress ();
 				streetAddress = zipAssembly.AddressLine1;
-				// The corrected line is split on single spaces and parts 0 to 2 are taken as
-				// number, name and suffix. A line with fewer than three words throws
-				// IndexOutOfRange, which the general catch turns into an exception result.
+				// The corrected line is split on single spaces and back into the parts it was
+				// joined from: the first word is the number, the last one the suffix where a suffix
+				// was sent, and the words between are the name.
 				string[] addParts = streetAddress.Trim ().Split ( ' ' );
+				int suffixIndex = string.IsNullOrWhiteSpace ( suffix ) ? addParts.Length : addParts.Length - 1;
 				string city = zipAssembly.City;
 				string state = zipAssembly.State;
 				string zipCode = zipAssembly.ZipCode;
@@ -66,8 +67,8 @@ namespace Welririx.Resources
 				// Only codes of 491 or more count as a corrected address.
 				if ( returnCode >= 491 ) {
 					addr.StreetNumber = addParts[0];
-					addr.StreetName = addParts[1];
-					addr.Suffix.Code = addParts[2];
+					addr.StreetName = string.Join ( " " , addParts , 1 , suffixIndex - 1 );
+					addr.Suffix.Code = suffixIndex < addParts.Length ? addParts[suffixIndex] : string.Empty;
 					addr.City = city;
 					addr.State = state;
 					addr.ZIP = zipCode;

@@ -53,6 +53,16 @@ namespace Welririx.Resources.Tests
             Assert.Equal(ResultSeverity.Success, result.Severity);
             Assert.Equal(new[] { "25", "OAK", "AVE", "N", "", "APT 2" }, new[] { address.StreetNumber, address.StreetName, address.Suffix.Code, address.PreDirection.Code, address.PostDirection.Code, address.StreetSubDesignation });
             Assert.Equal(new[] { "SPRINGFIELD", "IL", "62701-1305" }, new[] { address.City, address.State, address.ZIP });
+
+            // A street name of two words, and a street sent with no suffix.
+            USAddress lakeShore = new USAddress { StreetNumber = "450", StreetName = "lake shore", City = "Madison", State = "WI", ZIP = "" };
+            lakeShore.Suffix.Code = "Drive";
+            USAddress broadway = new USAddress { StreetNumber = "810", StreetName = "Broadway", City = "Portland", State = "OR", ZIP = "97205" };
+            broadway.PreDirection.Code = "SW";
+            Assert.Equal(ResultSeverity.Success, _Cass.ValidateAddress(lakeShore).Severity);
+            Assert.Equal(ResultSeverity.Success, _Cass.ValidateAddress(broadway).Severity);
+            Assert.Equal(new[] { "450", "LAKE SHORE", "DR", "810", "BROADWAY", "", "PORTLAND", "97205-3301" },
+                new[] { lakeShore.StreetNumber, lakeShore.StreetName, lakeShore.Suffix.Code, broadway.StreetNumber, broadway.StreetName, broadway.Suffix.Code, broadway.City, broadway.ZIP });
         }
 
         [Fact]
