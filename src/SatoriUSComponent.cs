@@ -653,9 +653,9 @@ namespace Welririx.Resources
 			Result result = Result.Success;
 			PRESORTAssembly objPresortAssy = null;
 			int blockCount = 100;
-			// totalBatches is the number of input rows, not the number of batches. It is passed as
-			// the presort total record count and bounds the send loop.
-			int totalBatches = presortData.Tables[0].Rows.Count;
+			// The number of input rows is passed as the presort total record count and bounds the
+			// send loop.
+			int recordCount = presortData.Tables[0].Rows.Count;
 			_ContactsValidated = 0;
 
 			try
@@ -665,12 +665,12 @@ namespace Welririx.Resources
 				USAddressFieldList outputFields = new USAddressFieldList();
 				this.BuildPresortFieldList ( ref inputFieldList , ref outputFields );
 				// The block size given here must match the loop step below.
-				SetupPresortAssembly ( objPresortAssy , inputFieldList , outputFields , blockCount , totalBatches , SatoriComponent.TemplateName );
+				SetupPresortAssembly ( objPresortAssy , inputFieldList , outputFields , blockCount , recordCount , SatoriComponent.TemplateName );
 				int j = 0;
 				int presortIndex = 0;
 				USAddressRecordBlock addressBlock = new USAddressRecordBlock();
 
-				while ( j < totalBatches )
+				while ( j < recordCount )
 				{
 					BuildPresortAddressBlock ( j , j + blockCount , presortData , inputFieldList , ref addressBlock );
 					objPresortAssy.Send ( addressBlock );
