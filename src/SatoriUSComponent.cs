@@ -682,10 +682,9 @@ namespace Welririx.Resources
 				objPresortAssy.DoSort ();
 				// add the retrieved data to the data table and create the preview output
 				presortData.Tables[0].TableName = "UnsortedData";
-				DataTable presortedData = new DataTable( "PresortedData" );
 				// The result table is a Clone of the input table, so it has the same columns,
 				// including the primary key that Rows.Find needs in UpdatePresortedDataTable.
-				presortedData = presortData.Tables["UnsortedData"].Clone();
+				DataTable presortedData = presortData.Tables["UnsortedData"].Clone();
 				presortedData.TableName = "PresortedData";
 				// Retrieve is called once for each block sent, so every sorted block goes into
 				// presortedData.
