@@ -601,15 +601,15 @@ namespace Welririx.Resources
 				int j = 0;
 				int dataSetMoveSeasonalIndex = 0;
 				int seasonalBlockCount = 100;
-				USAddressRecordBlock addressBlock2 = new USAddressRecordBlock();
+				USAddressRecordBlock seasonalAddressBlock = new USAddressRecordBlock();
 
 				while ( j < moveSeasonal.Tables[0].Rows.Count )
 				{
 					// Seasonal records get an "S" user-field prefix, which is how
 					// UpdateMoveAddresses tells them apart from "C" contact records in the same
 					// result stream.
-					BuildSeasonalAddressBlock ( j , j + seasonalBlockCount , moveSeasonal , inputFieldList , "move" , ref addressBlock2 );
-					batchMove.Send ( addressBlock2 );
+					BuildSeasonalAddressBlock ( j , j + seasonalBlockCount , moveSeasonal , inputFieldList , "move" , ref seasonalAddressBlock );
+					batchMove.Send ( seasonalAddressBlock );
 					j += seasonalBlockCount;
 					dataSetMoveSeasonalIndex++;
 				}
