@@ -628,7 +628,7 @@ namespace Welririx.Resources
 					// Results are summed over every retrieved block, so one block's ItemNotFound
 					// is not lost when a later block succeeds. The last argument is only a block
 					// count, and UpdateMoveAddresses finds rows by contact key, never by position.
-					result = result + UpdateMoveAddresses ( addressBlock , moveData , moveSeasonal , dataSetMoveIndex + dataSetMoveSeasonalIndex );
+					result = result + UpdateMoveAddresses ( addressBlock , moveData , moveSeasonal , totalBlocks );
 				}
 			}
 			catch ( USException usEx )
