@@ -1397,7 +1397,7 @@ namespace Welririx.Resources
 		{
 			// PrepareTask comes after the IP address is set and before the options. An empty
 			// address means no remote server.
-			int cassMajimumLevel = 2;
+			int cassMaximumLevel = 2;
 			int menuDefaultIndex = 0;
 			batchCertifier.SetProperty ( USProperties.CASS.IPAddress , string.Empty );
 			batchCertifier.PrepareTask ();
@@ -1406,7 +1406,7 @@ namespace Welririx.Resources
 			batchCertifier.SetProperty ( USProperties.CASS.UseElotSort , true );
 			batchCertifier.SetProperty ( USProperties.CASS.ReturnShortStreetAbbr , 1 );
 			batchCertifier.SetProperty ( USProperties.CASS.CalculateDataQualityStar , false );
-			batchCertifier.SetProperty ( USProperties.CASS.OutputCassMajor , cassMajimumLevel );
+			batchCertifier.SetProperty ( USProperties.CASS.OutputCassMajor , cassMaximumLevel );
 			batchCertifier.SetProperty ( USProperties.CASS.MenuDrawerOption , menuDefaultIndex );
 			batchCertifier.SetProperty ( USProperties.CASS.NewZipCadence , menuDefaultIndex );
 			batchCertifier.SetProperty ( USProperties.CASS.UseContentPercentage , menuDefaultIndex );
