@@ -691,7 +691,7 @@ namespace Welririx.Resources
 				for ( int x = 0 ; x < presortIndex ; x ++ )
 				{
 					addressBlock = objPresortAssy.Retrieve();
-					StoreUseRetrievedBlock ( addressBlock , ref presortedData );
+					StoreRetrievedBlock ( addressBlock , ref presortedData );
 				}
 				UpdatePresortedDataTable ( presortData.Tables[0] , ref presortedData );
 				// The table is renamed before the clone and removed only after its columns have
@@ -717,7 +717,7 @@ namespace Welririx.Resources
 			return result;
 		}
 
-		private void StoreUseRetrievedBlock ( USAddressRecordBlock blockOfData , int indexStart , ref ArrayList arrayResult )
+		private void StoreRetrievedBlock ( USAddressRecordBlock blockOfData , int indexStart , ref ArrayList arrayResult )
 		{
 			for ( int i = 0 ; i < blockOfData.Count ; i ++ )
 			{
@@ -733,7 +733,7 @@ namespace Welririx.Resources
 			}
 		}
 
-		private void StoreUseRetrievedBlock ( USAddressRecordBlock addressBlock , ref DataTable presortData )
+		private void StoreRetrievedBlock ( USAddressRecordBlock addressBlock , ref DataTable presortData )
 		{
 			foreach ( USAddressRecord addressRecord in addressBlock )
 			{
