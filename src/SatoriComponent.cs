@@ -18,12 +18,12 @@ namespace Welririx.Resources
         /// These settings are static, so every instance shares them and each constructor call
         /// overwrites them for all instances.
         /// </summary>
-        private static string _Country = Welririx.Core.Business.NullDefault.StringDefault;
-        private static string _MoveServer = Welririx.Core.Business.NullDefault.StringDefault;
-        private static string _ListName = Welririx.Core.Business.NullDefault.StringDefault;
-        private static string _TemplateName = Welririx.Core.Business.NullDefault.StringDefault;
-        private static string _CustomerId = Welririx.Core.Business.NullDefault.StringDefault;
-        private static string _CustomerPassword = Welririx.Core.Business.NullDefault.StringDefault;
+        private static string _Country = NullDefault.StringDefault;
+        private static string _MoveServer = NullDefault.StringDefault;
+        private static string _ListName = NullDefault.StringDefault;
+        private static string _TemplateName = NullDefault.StringDefault;
+        private static string _CustomerId = NullDefault.StringDefault;
+        private static string _CustomerPassword = NullDefault.StringDefault;
           
 
         /// <summary>

@@ -134,8 +134,8 @@ namespace Welririx.Resources
 					contact.CASSVersion = 1;
 					// On success the status and description are reset to the null default, so an
 					// earlier failure flag does not stay on a corrected address.
-					contact.CassValidationStatus = Welririx.Core.Business.NullDefault.StringDefault;
-					contact.CassValidationDescription = Welririx.Core.Business.NullDefault.StringDefault;
+					contact.CassValidationStatus = NullDefault.StringDefault;
+					contact.CassValidationDescription = NullDefault.StringDefault;
 					_Error = string.Empty;
 				}
 				else
@@ -211,8 +211,8 @@ namespace Welririx.Resources
 
 					// we have to conform to legacy standards
 					contact.SeasonalCASSVersion = 1;
-					contact.SeasonalCassValidationStatus = Welririx.Core.Business.NullDefault.StringDefault;
-					contact.SeasonalCassValidationDescription = Welririx.Core.Business.NullDefault.StringDefault;
+					contact.SeasonalCassValidationStatus = NullDefault.StringDefault;
+					contact.SeasonalCassValidationDescription = NullDefault.StringDefault;
 					_Error = string.Empty;
 				}
 				else
@@ -813,8 +813,8 @@ namespace Welririx.Resources
 						currRow[ "DPC"] = addressBlock[i].Fields [ USFields.CASS.DPC ];
 						currRow[ "LOT"] = addressBlock[i].Fields [ USFields.CASS.LOT ];
 						currRow[ "CASSVER"] = 1;
-						currRow[ "CASSVALIDATIONSTATUS"] = Welririx.Core.Business.NullDefault.StringDefault;
-						currRow[ "CASSVALIDATIONDESC"] = Welririx.Core.Business.NullDefault.StringDefault;
+						currRow[ "CASSVALIDATIONSTATUS"] = NullDefault.StringDefault;
+						currRow[ "CASSVALIDATIONDESC"] = NullDefault.StringDefault;
 						_ContactsValidated ++;
 					} 
 					else
@@ -845,8 +845,8 @@ namespace Welririx.Resources
 						currRow[ "DPC"] = addressBlock[i].Fields [ USFields.Move.DPC ];
 						currRow[ "LOT"] = addressBlock[i].Fields [ USFields.Move.LOT ];
 						currRow[ "CASSVER"] = 1;
-						currRow[ "CASSVALIDATIONSTATUS"] = Welririx.Core.Business.NullDefault.StringDefault;
-						currRow[ "CASSVALIDATIONDESC"] = Welririx.Core.Business.NullDefault.StringDefault;
+						currRow[ "CASSVALIDATIONSTATUS"] = NullDefault.StringDefault;
+						currRow[ "CASSVALIDATIONDESC"] = NullDefault.StringDefault;
 						_ContactsValidated ++;
 					} 
 					else
@@ -949,8 +949,8 @@ namespace Welririx.Resources
 						currRow[ "SEASDPC"] = addressBlock[i].Fields[USFields.CASS.DPC];
 						currRow[ "SEASLOT"] = addressBlock[i].Fields[USFields.CASS.LOT];
 						currRow[ "SEASCASSVER"] = 1;
-						currRow[ "SEASCASSVALIDATIONSTATUS"] = Welririx.Core.Business.NullDefault.StringDefault;
-						currRow[ "SEASCASSVALIDATIONDESC"] = Welririx.Core.Business.NullDefault.StringDefault;
+						currRow[ "SEASCASSVALIDATIONSTATUS"] = NullDefault.StringDefault;
+						currRow[ "SEASCASSVALIDATIONDESC"] = NullDefault.StringDefault;
 						_SeasonalsValidated ++;
 					}
 					else
@@ -1022,13 +1022,13 @@ namespace Welririx.Resources
 							currRow[ "DPC"] = addressBlock[i].Fields [ USFields.Move.DPC ];
 							currRow[ "LOT"] = addressBlock[i].Fields [ USFields.Move.LOT ];
 							currRow[ "CASSVER"] = 1;
-							currRow[ "CASSVALIDATIONSTATUS"] = Welririx.Core.Business.NullDefault.StringDefault;
-							currRow[ "CASSVALIDATIONDESC"] = Welririx.Core.Business.NullDefault.StringDefault;
+							currRow[ "CASSVALIDATIONSTATUS"] = NullDefault.StringDefault;
+							currRow[ "CASSVALIDATIONDESC"] = NullDefault.StringDefault;
 							_ContactsValidated ++;
 						} 
 						else
 						{
-							result = new Result ( 0 , Welririx.Error.Errors.ItemNotFound , "Unable to locate the address record in the dataset" );
+							result = new Result ( 0 , Errors.ItemNotFound , "Unable to locate the address record in the dataset" );
 						}
 					} 
 					else
@@ -1046,13 +1046,13 @@ namespace Welririx.Resources
 							currRow[ "SEASDPC"] = addressBlock[i].Fields [ USFields.Move.DPC ];
 							currRow[ "SEASLOT"] = addressBlock[i].Fields [ USFields.Move.LOT ];
 							currRow[ "SEASCASSVER"] = 1;
-							currRow[ "SEASCASSVALIDATIONSTATUS"] = Welririx.Core.Business.NullDefault.StringDefault;
-							currRow[ "SEASCASSVALIDATIONDESC"] = Welririx.Core.Business.NullDefault.StringDefault;
+							currRow[ "SEASCASSVALIDATIONSTATUS"] = NullDefault.StringDefault;
+							currRow[ "SEASCASSVALIDATIONDESC"] = NullDefault.StringDefault;
 							_SeasonalsValidated ++;
 						}
 						else
 						{
-							result = new Result ( 0 , Welririx.Error.Errors.ItemNotFound , "Unable to locate the Seasonal address record in the Dataset" );
+							result = new Result ( 0 , Errors.ItemNotFound , "Unable to locate the Seasonal address record in the Dataset" );
 						}
 					}
 				} 
@@ -1073,7 +1073,7 @@ namespace Welririx.Resources
 						}
 						else
 						{
-							result = new Result ( 0 , Welririx.Error.Errors.ItemNotFound , "Unable to locate the address record in the dataset" );
+							result = new Result ( 0 , Errors.ItemNotFound , "Unable to locate the address record in the dataset" );
 						}
 					}
 					else
@@ -1088,7 +1088,7 @@ namespace Welririx.Resources
 						}
 						else
 						{
-							result = new Result ( 0 , Welririx.Error.Errors.ItemNotFound , "Unable to locate the Seasonal address record in the Dataset" );
+							result = new Result ( 0 , Errors.ItemNotFound , "Unable to locate the Seasonal address record in the Dataset" );
 						}
 					}
 				}
@@ -1197,7 +1197,7 @@ namespace Welririx.Resources
 				DataRow tempRow = lookupData.Tables[0].Rows[i];
 				// Rows are sent to presort only when CASSVER is set and above 1; every other row's
 				// BILLKEY goes to exceptionList instead of the block.
-				if ( tempRow["CASSVER"] != null && Convert.ToInt32 ( tempRow["CASSVER"] ) != Welririx.Core.Business.NullDefault.IntDefault &&
+				if ( tempRow["CASSVER"] != null && Convert.ToInt32 ( tempRow["CASSVER"] ) != NullDefault.IntDefault &&
 					Convert.ToInt32 ( tempRow["CASSVER"] ) > 1)
 				{
 					USAddressRecord tmpAddressRecord = new USAddressRecord ( Flds );
