@@ -311,10 +311,9 @@ namespace Welririx.Resources
 		/// </summary>
 		public  Result  LoadConfiguration()
 		{
-            Result result = Result.Success;
             SatoriUSComponent usc = new SatoriUSComponent();
             _supportsMoveUpdates  = usc.SupportsMoveUpdates;
-            return result;
+            return Result.Success;
 		}
 
         #endregion
